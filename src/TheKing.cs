@@ -121,7 +121,7 @@ public class TheKing : MonoBehaviour
 			// e ... it should play the death animation...
 			_anim.SetTrigger ("dead");
             // Runs every frame while health stays at or below zero until Death sets isDead, so
-            // Olum is started repeatedly during the 5.2 second wait.
+            // Olum is started repeatedly during the 5.2 second wait; only the first Death acts.
             sliderhealth.SetActive(false);
             OlumParticles.SetActive(true);
             // Stores 1 before Death reads and increments it, so the first kill stores 2.
@@ -201,6 +201,11 @@ public class TheKing : MonoBehaviour
 
     void Death()
     {
+        // If the enemy is already dead...
+        if (isDead)
+            // ... its death has been handled already, so exit the function.
+            return;
+
         // The enemy is dead.
         isDead = true;
 
@@ -219,7 +224,7 @@ public class TheKing : MonoBehaviour
         _enemymanager.WaveNumber = 11;
 
 
-        TotalScore.King = 1;
+        TotalScore.DarkChef = 1;
 
 
         // EkKingDeathBool makes the achievement unlock and the 100 coin bonus to both totals

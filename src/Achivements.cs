@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Achivements : MonoBehaviour
+{
+    public static int KilledBoss;
+}

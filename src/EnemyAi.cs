@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class EnemyAi : MonoBehaviour
+{
+    public bool isDead;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class EnemyManager : MonoBehaviour
+{
+    public bool WaveReady;
+    public int WaveNumber;
+}

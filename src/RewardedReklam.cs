@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class RewardedReklam : MonoBehaviour
+{
+    public bool unityadsbasladi;
+}
