@@ -8,7 +8,6 @@ using UnityEngine.UI;
 
 var s = new Scene();
 var king = s.King;
-string HealthText() => GameObject.Find("KingHealthT").GetComponent<Text>().text;
 
 Console.WriteLine("1. First-wave countdown");
 var shown = "";
@@ -23,7 +22,7 @@ Console.WriteLine("2. The King appears");
 Console.WriteLine($"   hidden: collider {king._coll.enabled}, sprite {king._renderer.enabled}, animator {king._anim.enabled}, slider max {king.healthSlider.maxValue}");
 s.Enemies.WaveReady = true; // EnemyManager's wave logic would set this
 Engine.Frame(0.1f);
-Console.WriteLine($"   wave ready: collider {king._coll.enabled}, sprite {king._renderer.enabled}, animator {king._anim.enabled}, health text {HealthText()}, slider {king.healthSlider.value}");
+Console.WriteLine($"   wave ready: collider {king._coll.enabled}, sprite {king._renderer.enabled}, animator {king._anim.enabled}, health text {s.KingHealth.text}, slider {king.healthSlider.value}");
 
 Console.WriteLine("3. Weapons hit the King");
 PlayerPrefs.SetInt("exBulletPower", 5); // the shop would save this bullet upgrade
@@ -33,7 +32,7 @@ foreach (var (tag, trigger) in weapons)
 {
     s.Hit(tag, trigger);
     Engine.Frame(0.1f);
-    Console.WriteLine($"   {tag}: health {HealthText()}{(king.CriticalPart.emission.enabled ? " (critical)" : "")}");
+    Console.WriteLine($"   {tag}: health {s.KingHealth.text}{(king.CriticalPart.emission.enabled ? " (critical)" : "")}");
 }
 Console.WriteLine($"   hurt sound played {s.Sound.isPlaying}; 0.2 s later hit flag {king.Vuruldu}");
 
@@ -48,7 +47,7 @@ var meteors = new List<KingMeteor>();
 while (king.saldir)
 {
     Engine.Frame(0.1f);
-    foreach (var m in UnityEngine.Object.FindObjectsOfType<KingMeteor>().Where(m => m.gameObject.name.EndsWith("(Clone)")).Except(meteors).ToList())
+    foreach (var m in Scene.SpawnedMeteors().Except(meteors).ToList())
     {
         meteors.Add(m);
         Console.WriteLine($"   {Time.time:0.0} s: {m.gameObject.name} at {m.transform.position}");
@@ -83,7 +82,7 @@ while (king.currentHealth > 0)
     s.Hit("LightBomber", false);
     Engine.Frame(0.1f);
 }
-Console.WriteLine($"   health {HealthText()}: death trigger {king._anim.GetBool("dead")}, slider shown {king.sliderhealth.activeInHierarchy}, OlumParticles shown {king.OlumParticles.activeInHierarchy}");
+Console.WriteLine($"   health {s.KingHealth.text}: death trigger {king._anim.GetBool("dead")}, slider shown {king.sliderhealth.activeInHierarchy}, OlumParticles shown {king.OlumParticles.activeInHierarchy}");
 Engine.Run(5.2f);
 Console.WriteLine($"   5.2 s later: dead {king.isDead}, wave {s.Enemies.WaveNumber}, EkKingDeath {PlayerPrefs.GetInt("EkKingDeath")}, death particles {king.DeathParticles.isPlaying}, DarkChef {TotalScore.DarkChef}");
 Console.WriteLine($"   coins: TotalParamiz {PlayerPrefs.GetInt("TotalParamiz")}, EkTotalParamiz {PlayerPrefs.GetInt("EkTotalParamiz")}");

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -10,6 +11,7 @@ public class Scene
 {
     public GameManager Game;
     public AudioSource Sound;
+    public Text KingHealth;
     public EnemyManager Enemies;
     public TheKing King;
     public MeteorGenerator Meteors;
@@ -26,7 +28,7 @@ public class Scene
         Game.SimdikiLevelismi = "Level1";
         Sound = Add<AudioSource>("SoundManager");
         Sound.gameObject.AddComponent<SoundManager2>().efxSource = Sound;
-        Add<Text>("KingHealthT");
+        KingHealth = Add<Text>("KingHealthT");
         Enemies = Add<EnemyManager>("EnemyManager");
 
         King = Add<TheKing>("TheKing");
@@ -77,6 +79,10 @@ public class Scene
         }
         return score;
     }
+
+    /// <summary>The meteors that the generator has spawned, not its prefabs.</summary>
+    public static KingMeteor[] SpawnedMeteors() =>
+        UnityEngine.Object.FindObjectsOfType<KingMeteor>().Where(m => m.gameObject.name.EndsWith("(Clone)")).ToArray();
 
     static T Add<T>(string name) where T : Component => new GameObject(name).AddComponent<T>();
 

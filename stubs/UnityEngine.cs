@@ -26,8 +26,7 @@ namespace UnityEngine
             Time.deltaTime = deltaTime;
             now += deltaTime;
             Time.time = (float)now;
-            var live = scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components)
-                .OfType<MonoBehaviour>().Where(b => b.enabled).ToList();
+            var live = Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.enabled).ToList();
             foreach (var b in live.Where(b => !b.started)) { b.started = true; Call(b, "Start"); }
             foreach (var b in live) Call(b, "Update");
             foreach (var r in routines.Where(r => r.owner.destroyed || r.wake <= now + Slack).ToList())

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -21,8 +20,6 @@ public abstract class SceneTest
 
     protected int Logged(string text) => log.ToString().Split(text).Length - 1;
     protected static int Saved(string key) => PlayerPrefs.GetInt(key);
-    protected static KingMeteor[] Clones() =>
-        UnityEngine.Object.FindObjectsOfType<KingMeteor>().Where(m => m.gameObject.name.EndsWith("(Clone)")).ToArray();
 }
 
 public class CountdownTests : SceneTest
@@ -52,7 +49,7 @@ public class KingTests : SceneTest
         Engine.Frame(0.1f);
         Assert.True(s.King._coll.enabled && s.King._renderer.enabled && s.King._anim.enabled);
         Assert.Equal(640, s.King.healthSlider.value);
-        Assert.Equal("640", GameObject.Find("KingHealthT").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal("640", s.KingHealth.text);
     }
 
     [Theory]
@@ -122,7 +119,7 @@ public class KingTests : SceneTest
         Assert.True(s.King.saldir);
         Engine.Run(0.2f);
         Assert.False(s.King.saldir);
-        var meteors = Clones();
+        var meteors = Scene.SpawnedMeteors();
         Assert.Equal(6, meteors.Length);
         Assert.All(meteors, m => Assert.True(m.transform.position.x is >= -5 and <= 17 && m.transform.position.x % 1 == 0 && m.transform.position.y == 23));
     }
@@ -135,7 +132,7 @@ public class KingTests : SceneTest
         Engine.Run(20f);
         Assert.True(s.King.saldirabilimi);
         Assert.False(s.King.saldir);
-        Assert.Empty(Clones());
+        Assert.Empty(Scene.SpawnedMeteors());
     }
 
     [Fact]
@@ -195,10 +192,10 @@ public class MeteorTests : SceneTest
         var flag = typeof(GameManager).GetField(pause);
         flag.SetValue(s.Game, true);
         Engine.Run(3f);
-        Assert.Empty(Clones());
+        Assert.Empty(Scene.SpawnedMeteors());
         flag.SetValue(s.Game, false);
         Engine.Frame(0.1f);
-        Assert.Single(Clones());
+        Assert.Single(Scene.SpawnedMeteors());
     }
 
     [Theory]
