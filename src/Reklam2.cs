@@ -47,12 +47,12 @@ public class Reklam2 : MonoBehaviour
             }
 
 
-            // After the second close, the reward is granted once and the counters reset for the
-            // next ad break.
+            // After the second close, the reward is granted once and the counters, reklambitir
+            // included, reset for the next ad break.
             if (reklamkac == 2)
             {
                 _extras.Reklamizlendi();
-                reklambitir = true;
+                reklambitir = false;
                 reklambasla = false;
                 reklamkac = 0;
                 _rewards.unityadsbasladi = false;
@@ -97,12 +97,13 @@ public class Reklam2 : MonoBehaviour
 
         string adUnitId2 = adUnitId;
 
+        if (this.interstitial != null) this.interstitial.Destroy();
         this.interstitial = new InterstitialAd(adUnitId2);
         AdRequest adRequest = new AdRequest.Builder()
 
                 .Build();
-        // Each close increments reklamkac and loads a fresh ad, because an interstitial object is
-        // shown only once.
+        // Each close increments reklamkac and loads a fresh ad in place of the destroyed one,
+        // because an interstitial object is shown only once.
         this.interstitial.OnAdClosed += Interstitial_OnAdClosed;
       
         this.interstitial.LoadAd(adRequest);

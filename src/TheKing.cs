@@ -36,6 +36,7 @@ public class TheKing : MonoBehaviour
     public BoxCollider2D _coll;
     public SpriteRenderer _renderer;
     float attacktimer;
+    float regenHealth;                          // Regeneration not yet added to currentHealth.
     public bool saldirabilimi;
     public bool saldir;
     // Use this for initialization
@@ -112,7 +113,7 @@ public class TheKing : MonoBehaviour
         }
 
         // regeneration of health
-		if (currentHealth < startingHealth) {currentHealth += (int)Time.deltaTime * 3;}
+		if (currentHealth < startingHealth) {regenHealth += Time.deltaTime * 3; currentHealth += (int)regenHealth; regenHealth -= (int)regenHealth;}
 
 
 		// If the enemy has zero or less health...
@@ -124,8 +125,9 @@ public class TheKing : MonoBehaviour
             // Olum is started repeatedly during the 5.2 second wait; only the first Death acts.
             sliderhealth.SetActive(false);
             OlumParticles.SetActive(true);
-            // Stores 1 before Death reads and increments it, so the first kill stores 2.
-            PlayerPrefs.SetInt("EkKingDeath", 1);
+            // Stores at least 1 before Death reads and increments it, so the first kill stores 2
+            // and later kills add to the saved count.
+            PlayerPrefs.SetInt("EkKingDeath", Mathf.Max(1, PlayerPrefs.GetInt("EkKingDeath")));
 			StartCoroutine (Olum ());
 
         }

@@ -27,6 +27,9 @@ namespace GoogleMobileAds.Api
 
         public bool IsLoaded() => loaded;
 
+        /// <summary>Releases the ad: it can no longer be shown and raises no more events.</summary>
+        public void Destroy() { loaded = false; OnAdClosed = null; }
+
         public void Show()
         {
             if (!loaded) return;

@@ -251,6 +251,11 @@ namespace UnityEngine
         public static float time;
     }
 
+    public static class Mathf
+    {
+        public static int Max(int a, int b) => Math.Max(a, b);
+    }
+
     public static class Random
     {
         static System.Random generator = new System.Random();

@@ -50,6 +50,8 @@ public class KingTests : SceneTest
         Assert.True(s.King._coll.enabled && s.King._renderer.enabled && s.King._anim.enabled);
         Assert.Equal(640, s.King.healthSlider.value);
         Assert.Equal("640", s.KingHealth.text);
+        Engine.Run(1f); // regenerates 3 a second
+        Assert.Equal("643", s.KingHealth.text);
     }
 
     [Theory]
@@ -161,6 +163,7 @@ public class KingTests : SceneTest
         s.King.currentHealth = 0;
         Engine.Run(11f);
         s.King.isDead = false; // the King of a later level, on the same saved profile
+        s.King.currentHealth = -5;
         Engine.Run(5.5f);
         Assert.True(s.King.isDead);
         Assert.Equal((100, 100), (Saved("TotalParamiz"), Saved("EkTotalParamiz")));
@@ -282,8 +285,10 @@ public class AdTests : SceneTest
         Assert.Equal(2, Logged("SHOW AD XXX"));
         Assert.False(s.Game.reklamzamani || s.Rewarded.unityadsbasladi || s.Ad.reklambasla);
         Assert.True(s.Game.reklamgosterildi);
+        s.Game.reklamzamani = s.Ad.reklambasla = true; // the next ad break
         Engine.Run(3f);
-        Assert.Equal(2, Logged("SHOW AD XXX"));
+        Assert.Equal(4, Logged("SHOW AD XXX"));
+        Assert.False(s.Game.reklamzamani || s.Ad.reklambasla);
     }
 
     [Fact]
