@@ -285,6 +285,8 @@ public class AdTests : SceneTest
         Assert.Equal(2, Logged("SHOW AD XXX"));
         Assert.False(s.Game.reklamzamani || s.Rewarded.unityadsbasladi || s.Ad.reklambasla);
         Assert.True(s.Game.reklamgosterildi);
+        Engine.Run(3f);
+        Assert.Equal(2, Logged("SHOW AD XXX"));
         s.Game.reklamzamani = s.Ad.reklambasla = true; // the next ad break
         Engine.Run(3f);
         Assert.Equal(4, Logged("SHOW AD XXX"));
