@@ -88,17 +88,14 @@ public class Reklam2 : MonoBehaviour
 
 
     }
-    // Initialize Google AdMobs Intersitial ADs
+    // Initialize Google AdMob interstitial ads
     private void RequestInterstitialAds()
     {
         
         string adUnitId = "ADMOB_INTERSTITIAL_AD_UNIT_ID";
 
-
-        string adUnitId2 = adUnitId;
-
         if (this.interstitial != null) this.interstitial.Destroy();
-        this.interstitial = new InterstitialAd(adUnitId2);
+        this.interstitial = new InterstitialAd(adUnitId);
         AdRequest adRequest = new AdRequest.Builder()
 
                 .Build();
