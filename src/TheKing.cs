@@ -119,7 +119,7 @@ public class TheKing : MonoBehaviour
 		// If the enemy has zero or less health...
 		if(currentHealth <= 0)
         {
-			// e ... it should play the death animation...
+			// ... it should play the death animation...
 			_anim.SetTrigger ("dead");
             // Runs every frame while health stays at or below zero until Death sets isDead, so
             // Olum is started repeatedly during the 5.2 second wait; only the first Death acts.
@@ -181,7 +181,7 @@ public class TheKing : MonoBehaviour
             currentHealth -= SilahGucu;
 
             var emission = CriticalPart.emission;
-            emission.enabled = (false);
+            emission.enabled = false;
         }
 
         if (rndm == 4)
@@ -191,7 +191,7 @@ public class TheKing : MonoBehaviour
             currentHealth -= (SilahGucu * 2);
 
             var emission = CriticalPart.emission;
-            emission.enabled = (true);
+            emission.enabled = true;
 
         }
 
@@ -237,11 +237,9 @@ public class TheKing : MonoBehaviour
 
             Singleton<UnlockAchievGPS>.Instance.UnlockAchievement("ACHIEVEMENT_ID_KING_KILLED");
 
-            int totalparam = 100 + PlayerPrefs.GetInt("TotalParamiz");
-            PlayerPrefs.SetInt("TotalParamiz", totalparam);
+            PlayerPrefs.SetInt("TotalParamiz", 100 + PlayerPrefs.GetInt("TotalParamiz"));
 
-            int totalparam2 = 100 + PlayerPrefs.GetInt("EkTotalParamiz");
-            PlayerPrefs.SetInt("EkTotalParamiz", totalparam2);
+            PlayerPrefs.SetInt("EkTotalParamiz", 100 + PlayerPrefs.GetInt("EkTotalParamiz"));
 
         }
 
