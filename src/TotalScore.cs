@@ -51,9 +51,8 @@ public class TotalScore : MonoBehaviour
 			// Weighted tally: each health point is worth 100 and each DarkChef 500. For example, 3
 			// health and 5 Zkantamu give 300 + 10 = 310.
 			_totalscore=(Zkantamu*2)+(Maluda*10)+(Kletona*7)+(Octupus*4)+(Opranus*3)+(Clonaryus*12)+(Egzamur*6)+(DarkHand*7)+(DarkChef*500)+(LightPointo*100);
-			{if(PlayerPrefs.GetInt(GameManager.Instance.SimdikiLevelismi+"ParaDone")==1){RedKacver=_totalscore/200;}
-				if(PlayerPrefs.GetInt(GameManager.Instance.SimdikiLevelismi+"ParaDone")==0){RedKacver=_totalscore/100;}
-			}
+			if(PlayerPrefs.GetInt(GameManager.Instance.SimdikiLevelismi+"ParaDone")==1){RedKacver=_totalscore/200;}
+			if(PlayerPrefs.GetInt(GameManager.Instance.SimdikiLevelismi+"ParaDone")==0){RedKacver=_totalscore/100;}
 			// Sayiyor stays true until SayiyorNumerator's 0.4 s wait ends, so these coroutines are
 			// started again on every frame in that window.
 			StartCoroutine (SayiyorNumerator());
@@ -86,8 +85,7 @@ public class TotalScore : MonoBehaviour
 			PlayerPrefs.SetInt("TotalParamiz",Statics.Paramiz) ;
 			kazanildi=true;
 
-			int a = RedKacver + PlayerPrefs.GetInt("EkTotalParamiz");
-			PlayerPrefs.SetInt("EkTotalParamiz",a);
+			PlayerPrefs.SetInt("EkTotalParamiz",RedKacver + PlayerPrefs.GetInt("EkTotalParamiz"));
 			// The running total must exceed 500, and the flag stops the achievement from unlocking
 			// again.
 			if(PlayerPrefs.GetInt("EkTotalParamiz")>500 && PlayerPrefs.GetInt("EkTotalParamizBool")==0)
