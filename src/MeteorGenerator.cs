@@ -40,6 +40,6 @@ public class MeteorGenerator : MonoBehaviour
     }
     void cloneEnemyBall()
     {
-        Instantiate(MeteorPaketi[Random.Range(0, MeteorPaketi.Length)], GonderGelsinPos, Quaternion.Euler(new Vector3(0, 0, 0)));
+        Instantiate(MeteorPaketi[Random.Range(0, MeteorPaketi.Length)], GonderGelsinPos, Quaternion.identity);
     }
 }

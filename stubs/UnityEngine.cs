@@ -242,7 +242,7 @@ namespace UnityEngine
     /// <summary>Rotation is not kept: nothing here renders.</summary>
     public struct Quaternion
     {
-        public static Quaternion Euler(Vector3 euler) => default;
+        public static Quaternion identity => default;
     }
 
     public static class Time

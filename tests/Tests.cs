@@ -206,7 +206,7 @@ public class MeteorTests : SceneTest
     [InlineData("Player")]
     public void ExplodesOnGroundOrPlayer_ThenIsDestroyed(string tag)
     {
-        var meteor = UnityEngine.Object.Instantiate(s.Meteors.MeteorPaketi[0], new Vector3(3, 23, 0), Quaternion.Euler(new Vector3(0, 0, 0))).GetComponent<KingMeteor>();
+        var meteor = UnityEngine.Object.Instantiate(s.Meteors.MeteorPaketi[0], new Vector3(3, 23, 0), Quaternion.identity).GetComponent<KingMeteor>();
         Engine.Frame(0.1f);
         meteor.gameObject.SendMessage("OnTriggerEnter2D", new GameObject { tag = "Enemy" }.AddComponent<BoxCollider2D>());
         Assert.True(meteor._renderer.activeInHierarchy);
